@@ -349,14 +349,16 @@ namespace Report
                         }
                         else
                         {
-                            // La capa no existe establecemos el nombre objetivo.
+                            // La capa no existe establecemos el nombre objetivo, que no puede ser vacío.
                             Name = layerName;
+                            if (Name == "") throw new ArgumentException("layerName");
                         }
                     }
                     catch
                     {
-                        // Notificamos al usuario.
+                        // Notificamos al usuario y salimos sin crear la capa.
                         Ed.WriteMessage("\nNo fue posible establecer la capa.");
+                        return;
                     }
                 } while (Name == "");
 
