@@ -451,8 +451,19 @@ namespace Report
             int decimasEntero = (int)decimas;
             double segundosNumero = (decimas - decimasEntero) * 60;
             // The seconds are rounded to two places before the whole-second value is taken, so the
-            // decimal and whole forms agree to within 0.01".
+            // decimal and whole forms agree to within 0.01". Seconds that round to 60 are carried
+            // into the minutes, and 60 minutes into the degrees.
             segundosNumero = Math.Round(segundosNumero, 2);
+            if (segundosNumero >= 60)
+            {
+                segundosNumero -= 60;
+                decimasEntero++;
+            }
+            if (decimasEntero >= 60)
+            {
+                decimasEntero -= 60;
+                valorEntero++;
+            }
             int segundosEntero = (int)segundosNumero;
             // The minutes always appear. The seconds are added only when the segundos flag is set,
             // and decimales then chooses between "N2" text and whole seconds.
