@@ -514,10 +514,11 @@ namespace Report
             }
             else
             {
-                // The quadrant is chosen from the whole degrees of the CAD angle. The same
+                // The quadrant is chosen from the degrees of the CAD angle rounded up, so that an
+                // angle a fraction past 90, 180 or 270 lies in the next quadrant. The same
                 // whole-degree value is passed on so that gradosArumbo picks its N/S and E/W
                 // letters with the same limits.
-                int valorGrandeEntero = (int)grados;
+                int valorGrandeEntero = (int)Math.Ceiling(grados);
                 if (valorGrandeEntero <= 90)
                 {
                     // In the first quadrant the bearing is measured from north toward east. For
