@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading.Tasks;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Report;
 using Xunit;
 
 namespace Report.Tests
