@@ -307,9 +307,10 @@ namespace Report
         /// <summary>
         /// This is shared by every call to CreateLayer. Each layer that is created takes the
         /// current ACI value, and the value is then increased, so successive new layers get
-        /// successive colour indexes starting at 0.
+        /// successive colour indexes from 1 to 255, then from 1 again: 0 (ByBlock) and values
+        /// above 255 are no colour for a layer.
         /// </summary>
-        private static short _colorIndex;
+        private static short _colorIndex = 1;
 
         /// <summary>
         /// Estableces una capa, sin colisión.
@@ -389,6 +390,7 @@ namespace Report
 
                 // Notificamos la creacion de la capa.
                 Ed.WriteMessage("\nSe ha creado la capa \"{0}\" con un indexado de {1}.", Name, _colorIndex++);
+                if (_colorIndex > 255) _colorIndex = 1;
 
             }
         }

@@ -117,6 +117,18 @@ namespace Report.Tests
         }
 
         [Fact]
+        public void CreateLayer_LosColoresVanDel1Al255()
+        {
+            // Una vuelta completa del contador, empiece donde empiece.
+            LayerTable capas = Abrir<LayerTable>(Doc.Database.LayerTableId);
+            for (int i = 0; i < 256; i++)
+            {
+                LineaDeComandos(() => Tools.CreateLayer("Color" + i));
+                Assert.InRange(Abrir<LayerTableRecord>(capas["Color" + i]).Color.ColorIndex, 1, 255);
+            }
+        }
+
+        [Fact]
         public void CreateLayer_ConUnNombreVacioFallaSinCrearCapa()
         {
             ObjectId actual = Doc.Database.Clayer;
