@@ -454,7 +454,7 @@ namespace Report
             double segundosNumero = (decimas - decimasEntero) * 60;
             // The seconds are rounded to two places before the whole-second value is taken, so the
             // decimal and whole forms agree to within 0.01". Seconds that round to 60 are carried
-            // into the minutes, and 60 minutes into the degrees.
+            // into the minutes, and 60 minutes into the degrees, which gradosAgrados folds at 360.
             segundosNumero = Math.Round(segundosNumero, 2);
             if (segundosNumero >= 60)
             {
@@ -464,7 +464,7 @@ namespace Report
             if (decimasEntero >= 60)
             {
                 decimasEntero -= 60;
-                valorEntero++;
+                valorEntero = (int)gradosAgrados(valorEntero + 1);
             }
             int segundosEntero = (int)segundosNumero;
             // The minutes always appear. The seconds are added only when the segundos flag is set,

@@ -173,6 +173,7 @@ namespace Report.Tests
         [InlineData(30.5125, true, true, "30°30'45.00\"")]
         [InlineData(30.9999, false, false, "30°59'")]
         [InlineData(119.99999999999999, true, false, "120°0'0\"")]
+        [InlineData(359.9999999, true, true, "0°0'0.00\"")]
         public void GradosAsexagesimales_SegundosRedondeoYVuelta(double grados, bool segundos, bool decimales, string esperado)
         {
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
