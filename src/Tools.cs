@@ -445,13 +445,13 @@ namespace Report
         public static string gradosAsexagesimales(double grados, bool segundos, bool decimales)
         {
             string s = "";
-            double valorToReal = gradosAgrados(grados);          
+            double gradosReducidos = gradosAgrados(grados);          
             // Each part is truncated toward zero, not rounded. For example, 30.5125° gives 30°,
             // then 0.5125 × 60 = 30.75 gives 30', and 0.75 × 60 = 45 gives 45".
-            int valorEntero = (int)valorToReal;
-            double decimas = (valorToReal - valorEntero) * 60;
-            int decimasEntero = (int)decimas;
-            double segundosNumero = (decimas - decimasEntero) * 60;
+            int valorEntero = (int)gradosReducidos;
+            double minutos = (gradosReducidos - valorEntero) * 60;
+            int minutosEntero = (int)minutos;
+            double segundosNumero = (minutos - minutosEntero) * 60;
             // The seconds are rounded to two places before the whole-second value is taken, so the
             // decimal and whole forms agree to within 0.01". Seconds that round to 60 are carried
             // into the minutes, and 60 minutes into the degrees, which gradosAgrados folds at 360.
@@ -459,17 +459,17 @@ namespace Report
             if (segundosNumero >= 60)
             {
                 segundosNumero -= 60;
-                decimasEntero++;
+                minutosEntero++;
             }
-            if (decimasEntero >= 60)
+            if (minutosEntero >= 60)
             {
-                decimasEntero -= 60;
+                minutosEntero -= 60;
                 valorEntero = (int)gradosAgrados(valorEntero + 1);
             }
             int segundosEntero = (int)segundosNumero;
             // The minutes always appear. The seconds are added only when the segundos flag is set,
             // and decimales then chooses between "N2" text and whole seconds.
-            s = (valorEntero.ToString() + "°") + (decimasEntero.ToString() + '\'');
+            s = (valorEntero.ToString() + "°") + (minutosEntero.ToString() + '\'');
             if (segundos)
 	        {
                 if (decimales)
@@ -506,12 +506,12 @@ namespace Report
             double grados = Tools.radianesAgrados(radianes);
             if (azimuth)
             {
-                double azimutGaradosPositivoTierno = Tools.gradosAgrados(grados);
+                double gradosReducidos = Tools.gradosAgrados(grados);
                 // This turns the counterclockwise-from-east angle into a clockwise-from-north
                 // azimuth. The result can reach 450, and gradosAsexagesimales folds it back below
                 // 360. For example, 0 rad (east) gives 450, which becomes 90; π/2 (north) gives
                 // 360, which becomes 0.
-                double azimutGradosPositivo = (360 - azimutGaradosPositivoTierno + 90);                
+                double azimutGradosPositivo = (360 - gradosReducidos + 90);                
                 return Tools.gradosAsexagesimales(azimutGradosPositivo, segundos, segundosDecimales); 
             }
             else
@@ -520,18 +520,18 @@ namespace Report
                 // angle a fraction past 90, 180 or 270 lies in the next quadrant. The same
                 // whole-degree value is passed on so that gradosArumbo picks its N/S and E/W
                 // letters with the same limits.
-                int valorGrandeEntero = (int)Math.Ceiling(grados);
-                if (valorGrandeEntero <= 90)
+                int gradosEnteros = (int)Math.Ceiling(grados);
+                if (gradosEnteros <= 90)
                 {
                     // In the first quadrant the bearing is measured from north toward east. For
                     // example, a CAD angle of 30° gives 60°, shown as " N 60°0' E ".
                     grados = 90 - grados;
                 }
-                else if (valorGrandeEntero > 90 && valorGrandeEntero <= 180)
+                else if (gradosEnteros > 90 && gradosEnteros <= 180)
                 {
                     grados = grados - 90;
                 }
-                else if (valorGrandeEntero > 180 && valorGrandeEntero <= 270  )
+                else if (gradosEnteros > 180 && gradosEnteros <= 270  )
                 {
                     // From 180° to 270° the angle is measured back from south toward west. For
                     // example, 200° gives 70°, shown as " S 70°0' W ".
@@ -541,7 +541,7 @@ namespace Report
                 {
                     grados = grados - 270;
                 }
-                return Tools.gradosArumbo(Tools.gradosAsexagesimales(grados, segundos, segundosDecimales), valorGrandeEntero);
+                return Tools.gradosArumbo(Tools.gradosAsexagesimales(grados, segundos, segundosDecimales), gradosEnteros);
             }
         }
 
