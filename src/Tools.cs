@@ -401,9 +401,9 @@ namespace Report
         {
             // Only values of 360 or more are reduced. Negative angles are returned unchanged. For
             // example, 725 becomes 5.
-            for (; grados >= 360; grados -= 360)
+            while (grados >= 360)
             {
-                
+                grados -= 360;
             }
             return grados;
         }
