@@ -557,14 +557,14 @@ namespace Report
             /// the given document's own transaction, and the result is true once that transaction
             /// commits. Exceptions from the API are not caught here.
             /// </summary>
-            public static bool agregaEntidad(Autodesk.AutoCAD.DatabaseServices.Entity ent, Document doc)
+            public static bool agregaEntidad(Entity ent, Document doc)
             {
                 Transaction txAgregaEntidad = doc.TransactionManager.StartTransaction();
                 using (txAgregaEntidad)
                 {
-                    Autodesk.AutoCAD.DatabaseServices.BlockTable bt = (BlockTable)txAgregaEntidad.GetObject(doc.Database.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                    BlockTable bt = (BlockTable)txAgregaEntidad.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
                     //Abrimos la tabla de registros del Espacio Modelo para escritura
-                    Autodesk.AutoCAD.DatabaseServices.BlockTableRecord btr = (BlockTableRecord)txAgregaEntidad.GetObject(bt[Autodesk.AutoCAD.DatabaseServices.BlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                    BlockTableRecord btr = (BlockTableRecord)txAgregaEntidad.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
                     //Enviamos la entidad al Espacio Modelo
                     btr.AppendEntity(ent);
                     //Notificamos a la transacción
